@@ -90,7 +90,7 @@ namespace BrasaTec
 		/// </summary>
 		private static int Check45PlusDotVersion(int releaseKey)
 		{
-			if (releaseKey >= 533325) return 481;
+			if (releaseKey >= 533320) return 481;
 			if (releaseKey >= 528040) return 480;
 			if (releaseKey >= 461808) return 472;
 			if (releaseKey >= 461308) return 471;

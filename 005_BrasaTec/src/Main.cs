@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using BrasaTec.Common.Extension;
 using BrasaTec.Common.FileIO; // IoUtil
-using BrasaTec.Common.FileIO.FileInfoEx; // FileVersionInfoEx
 using BrasaTec.Common.Crypto; // HashUtil
 using BrasaTec.Common.Crypto.Certificate;
 using BrasaTec.Common.DotNet; // DotNetDLLVersion;
