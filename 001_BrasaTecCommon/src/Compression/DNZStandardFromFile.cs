@@ -148,11 +148,8 @@ namespace BrasaTec.Common.Compression
                         if (_enableChecksums)
                         {
                             chunkHash256 = new DNHash().DoSHA256(uncompressedBlock, 0, bytesRead);
-                            // A read shorter than the chunk size is taken as the end of the file
-                            // and closes the file hash. A file whose length is an exact multiple
-                            // of the chunk size never reaches this branch, and its file hash stays
-                            // null.
-                            if (bytesRead < _readBlockSize)
+                            // The chunk that reaches the end of the file closes the file hash.
+                            if (_inputFileStream.Position >= _inputFileStream.Length)
                             {
                                 _fileHasher.AddFinalData(uncompressedBlock, 0, bytesRead);
                                 _fileHash256 = _fileHasher.GetChecksum();
@@ -183,6 +180,12 @@ namespace BrasaTec.Common.Compression
                 }
             }
             _compressedBlock = null;
+            // An empty file has no chunk to close the file hash, so it is closed here.
+            if (_enableChecksums && _fileHash256 == null)
+            {
+                _fileHasher.AddFinalData(uncompressedBlock, 0, 0);
+                _fileHash256 = _fileHasher.GetChecksum();
+            }
             // Returns -1 at end of file; the caller stops there.
             return -1;
         }
