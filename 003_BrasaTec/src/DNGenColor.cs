@@ -1,4 +1,5 @@
 using System.Drawing;
+using BrasaTec.Common.Extension;
 
 namespace BrasaTec
 {
@@ -17,9 +18,9 @@ namespace BrasaTec
             _value = obj;
         }
 
-        public void FromKnownColor(DNKnownColor color)
+        public void FromKnownColor(CommonUI.Controls.DNEnumKnownColor color)
         {
-            var knownColor = Extensions.ConvertEnumToEnum<DNKnownColor, KnownColor>(color);
+            var knownColor = Extensions.ConvertEnumToEnum<CommonUI.Controls.DNEnumKnownColor, KnownColor>(color);
             _value = Color.FromKnownColor(knownColor);
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using BrasaTec.Common.Extension;
 using System.Linq;
 
 namespace BrasaTec
@@ -25,23 +26,23 @@ namespace BrasaTec
             return string.Join("\r\n", familyNames);
         }
 
-        public void SetupFontEm(string familyName, int emSize, DNFontStyle fontStyle)
+        public void SetupFontEm(string familyName, int emSize, CommonUI.Controls.DNEnumFontStyle fontStyle)
         {
-            FontStyle fs = Extensions.ConvertEnumToEnum<DNFontStyle, FontStyle>(fontStyle);
+            FontStyle fs = Extensions.ConvertEnumToEnum<CommonUI.Controls.DNEnumFontStyle, FontStyle>(fontStyle);
             // Without a unit argument the Font constructor measures emSize in points.
             _value = new System.Drawing.Font(familyName, emSize, fs);
         }
 
-        public void SetupFontPoint(string familyName, int pointSize, DNFontStyle fontStyle)
+        public void SetupFontPoint(string familyName, int pointSize, CommonUI.Controls.DNEnumFontStyle fontStyle)
         {
-            FontStyle fs = Extensions.ConvertEnumToEnum<DNFontStyle, FontStyle>(fontStyle);
+            FontStyle fs = Extensions.ConvertEnumToEnum<CommonUI.Controls.DNEnumFontStyle, FontStyle>(fontStyle);
             // Same style conversion as SetupFontEm; the size is stated explicitly in points.
             _value = new System.Drawing.Font(familyName, pointSize, fs, System.Drawing.GraphicsUnit.Point);
         }
 
-        public void SetupFontPixel(string familyName, int pixelSize, DNFontStyle fontStyle)
+        public void SetupFontPixel(string familyName, int pixelSize, CommonUI.Controls.DNEnumFontStyle fontStyle)
         {
-            FontStyle fs = Extensions.ConvertEnumToEnum<DNFontStyle, FontStyle>(fontStyle);
+            FontStyle fs = Extensions.ConvertEnumToEnum<CommonUI.Controls.DNEnumFontStyle, FontStyle>(fontStyle);
             // Size is in device pixels, so the point size depends on screen DPI.
             _value = new System.Drawing.Font(familyName, pixelSize, fs, System.Drawing.GraphicsUnit.Pixel);
         }

@@ -41,10 +41,10 @@ namespace BrasaTec
 
         public byte[] GetImageBmpBinary()
         {
-            return GetImageBinary(DNImageFormat.Bmp);
+            return GetImageBinary(DNEnumImageFormat.BMP);
         }
 
-        public byte[] GetImageBinary(DNImageFormat format)
+        public byte[] GetImageBinary(DNEnumImageFormat format)
         {
             // Returns null when no image has been loaded or supplied.
             if (_value == null)
@@ -54,7 +54,7 @@ namespace BrasaTec
 
             using (MemoryStream stream = new MemoryStream())
             {
-                // The target encoding comes from the DNImageFormat mapping, so the output bytes
+                // The target encoding comes from the DNEnumImageFormat mapping, so the output bytes
                 // depend on the chosen format.
                 _value.Save(stream, format.ToImageFormat());
                 stream.Position = 0;

@@ -129,7 +129,7 @@ namespace BrasaTec.Tests
             to.CloseFile();
         }
 
-        static byte[] TransparentPng(int width, int height)
+        internal static byte[] TransparentPng(int width, int height)
         {
             using (var bitmap = new Bitmap(width, height, PixelFormat.Format32bppArgb))
             using (var stream = new MemoryStream())

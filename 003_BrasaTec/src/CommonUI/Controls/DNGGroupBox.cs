@@ -68,7 +68,7 @@ namespace BrasaTec.CommonUI.Controls
         /// This value will be used during the drag and drop process for storage
         /// of the objects that wee interested in obtaining.
         /// </summary>
-        private List<Common.FileGroupDataItem> _fileGroupDataObjects = new List<Common.FileGroupDataItem>();
+        private List<FileGroupDataItem> _fileGroupDataObjects = new List<FileGroupDataItem>();
         /// <summary>
         /// InitializeComponent creates _control. Every wrapper method dereferences it, so it has to
         /// run before anything else touches the instance.
@@ -1682,13 +1682,13 @@ namespace BrasaTec.CommonUI.Controls
             // A successful load replaces the stored list outright. Streams held by the previous
             // items are not closed here, so call CleanupFileGroupData before loading a later drop
             // on the same control.
-            _fileGroupDataObjects = new List<Common.FileGroupDataItem>();
+            _fileGroupDataObjects = new List<FileGroupDataItem>();
 
             for (int i = 0; i < fileNames.Length; i++)
             {
                 // The streams are stored as they were read. CleanupFileGroupData is where they get
                 // closed.
-                _fileGroupDataObjects.Add(new Common.FileGroupDataItem()
+                _fileGroupDataObjects.Add(new FileGroupDataItem()
                 { FileName = fileNames[i], FileStream = fileStreams[i] });
             }
             return true;
@@ -1748,7 +1748,7 @@ namespace BrasaTec.CommonUI.Controls
             }
             // A new empty list replaces the old one. The count drops to zero, and index lookups
             // return "" or null until the next successful load.
-            _fileGroupDataObjects = new List<Common.FileGroupDataItem>();
+            _fileGroupDataObjects = new List<FileGroupDataItem>();
         }
         #endregion
     }

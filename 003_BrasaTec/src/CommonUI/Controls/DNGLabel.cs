@@ -83,7 +83,7 @@ namespace BrasaTec.CommonUI.Controls
         /// <summary>
         /// Starts empty so the count and index getters work before any drop has been loaded.
         /// </summary>
-        private System.Collections.Generic.List<BrasaTec.Common.FileGroupDataItem> _fileGroupDataObjects = new System.Collections.Generic.List<BrasaTec.Common.FileGroupDataItem>();
+        private System.Collections.Generic.List<BrasaTec.FileGroupDataItem> _fileGroupDataObjects = new System.Collections.Generic.List<BrasaTec.FileGroupDataItem>();
 
         #region EventHandlers Methods
 
@@ -1181,10 +1181,10 @@ namespace BrasaTec.CommonUI.Controls
 
             // This drops the previous items without closing their streams. Call
             // CleanupFileGroupData before a new load if those streams must be closed.
-            _fileGroupDataObjects = new System.Collections.Generic.List<BrasaTec.Common.FileGroupDataItem>();
+            _fileGroupDataObjects = new System.Collections.Generic.List<BrasaTec.FileGroupDataItem>();
             for (int wx = 0; wx < fileNames.Length; wx++)
             {
-                _fileGroupDataObjects.Add(new BrasaTec.Common.FileGroupDataItem()
+                _fileGroupDataObjects.Add(new BrasaTec.FileGroupDataItem()
                 {
                     FileName = fileNames[wx],
                     FileStream = fileStreams[wx]
@@ -1235,7 +1235,7 @@ namespace BrasaTec.CommonUI.Controls
             {
                 _fileGroupDataObjects[wx].CloseFileStream();
             }
-            _fileGroupDataObjects = new System.Collections.Generic.List<BrasaTec.Common.FileGroupDataItem>();
+            _fileGroupDataObjects = new System.Collections.Generic.List<BrasaTec.FileGroupDataItem>();
         }
         #endregion Drag And Drop
 

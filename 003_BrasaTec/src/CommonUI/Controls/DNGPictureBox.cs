@@ -1180,7 +1180,7 @@ namespace BrasaTec.CommonUI.Controls
         public byte[] GetDataImageBmpBinary(DNEventArgs e, bool autoConvert)
         {
             DNImage image = GetDataImage(e, autoConvert);
-            return image.GetImageBmpBinary();
+            return image?.GetImageBmpBinary();
         }
 
         /// <summary>

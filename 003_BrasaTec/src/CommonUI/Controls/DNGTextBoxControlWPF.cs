@@ -8,8 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Markup;
-using BrasaTec.CommonPlatform;
-using BrasaTec.CommonSupPlatform;
 
 namespace BrasaTec.CommonUI.Controls
 {

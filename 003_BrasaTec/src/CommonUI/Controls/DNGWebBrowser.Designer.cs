@@ -4,7 +4,7 @@ using System;
 using System.Drawing;
 using BrasaTec.CommonUI;
 using System.Windows.Forms;
-using static BrasaTec.CommonUI.Extensions;
+using static BrasaTec.CommonUI.Controls.Extensions;
 
 namespace BrasaTec.CommonUI.Controls;
 
