@@ -9,8 +9,6 @@ namespace TorraVo
     /// </summary>
     public class CDotNetControl : CDotNetObject
     {
-        private Control m_hostedWinFormsCtrl;
-
         public CDotNetControl(int id) : base(id)
         {
             // The base constructor already set the id; it is set again here.
@@ -51,7 +49,7 @@ namespace TorraVo
 
         public Control GetHostedControl()
         {
-            return m_hostedWinFormsCtrl;
+            return GetTarget() as Control;
         }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace TorraVo
 {
@@ -111,5 +113,41 @@ namespace TorraVo
         private static readonly Global m_oneAndOnly = new Global();
 
         public static object syncObject = new object();
+
+        /// <summary>
+        /// Hands a proxy's callback to the host's entry; -1 when no host is attached.
+        /// </summary>
+        unsafe public static int CallBack(int id, int command, DskParam* pParam, DskParam* pReturn, string name, ShortDskObjectId* pOid)
+        {
+            DskHost.CallBackEntry entry = DskHost.Entry;
+            if (entry == null)
+            {
+                return -1;
+            }
+            return entry(id, command, pParam, pReturn, name, pOid);
+        }
+
+        /// <summary>
+        /// A control's callback, delivered on the thread that owns the hosted control; from any
+        /// other thread the call is marshalled there and waited for.
+        /// </summary>
+        unsafe public static int CallBackGui(int id, int command, DskParam* pParam, DskParam* pReturn, string name, ShortDskObjectId* pOid)
+        {
+            CDotNetControl proxy;
+            GetGlobals().g_ControlId2Proxy.TryGetValue(id, out proxy);
+            Control control = proxy?.GetHostedControl();
+            if (control == null || !control.InvokeRequired)
+            {
+                return CallBack(id, command, pParam, pReturn, name, pOid);
+            }
+            IntPtr param = (IntPtr) pParam, ret = (IntPtr) pReturn, oid = (IntPtr) pOid;
+            return (int) control.Invoke(new Func<int>(() =>
+                CallBack(id, command, (DskParam*) param, (DskParam*) ret, name, (ShortDskObjectId*) oid)));
+        }
+
+        public static void Log(string message)
+        {
+            Trace.WriteLine("TorraVo: " + message);
+        }
     }
 }

@@ -42,5 +42,19 @@ namespace TorraVo
             m_inst = instNo;
             m_thread = System.Threading.Thread.CurrentThread.ManagedThreadId;
         }
+
+        unsafe public ManagedShortOid(ShortDskObjectId* pOid)
+            : this(pOid->classNo, pOid->instId)
+        {
+        }
+
+        /// <summary>
+        /// Writes the class id and instance number into the host's oid.
+        /// </summary>
+        unsafe public void CopyTo(ShortDskObjectId* pOid)
+        {
+            pOid->classNo = m_class;
+            pOid->instId = m_inst;
+        }
     }
 }

@@ -142,15 +142,16 @@ namespace TorraVo
                     IntPtr hashcode = Marshal.GetIUnknownForObject(obj);
                     IntPtr hashcodeintptr = hashcode;
                     ManagedShortOid oid = default(ManagedShortOid);
-                    ObjColl.TryGetValue(hashcode, out oid);
+                    bool mapped = ObjColl.TryGetValue(hashcode, out oid);
                     ObjColl.Remove(hashcode);
-                    // The first release balances the lookup just above, the second balances the
-                    // reference taken in Add.
+                    // This release balances the lookup just above.
                     Marshal.Release(hashcode);
-                    Marshal.Release(hashcode);
-                    // If the object was not mapped, oid is the default value and this removal
-                    // finds nothing.
-                    OidColl.Remove(oid);
+                    // Only a mapped object holds the reference taken in Add.
+                    if (mapped)
+                    {
+                        Marshal.Release(hashcode);
+                        OidColl.Remove(oid);
+                    }
                 }
                 finally
                 {
