@@ -32,7 +32,7 @@ namespace ImageResizer
                 area.Intersect(RectangleF.FromLTRB(s.CropTopLeft.X, s.CropTopLeft.Y, s.CropBottomRight.X, s.CropBottomRight.Y));
             if (area.Width < 1 || area.Height < 1)
                 throw new ArgumentException("The crop area holds no pixels of the image.");
-            return Draw(image, (int)area.Width, (int)area.Height, Color.Transparent,
+            return Draw(image, (int)area.Width, (int)area.Height,
                 new RectangleF(0, 0, area.Width, area.Height), area);
         }
 
@@ -118,15 +118,15 @@ namespace ImageResizer
             var drawWidth = (float)(source.Width * drawScaleX);
             var drawHeight = (float)(source.Height * drawScaleY);
             var target = new RectangleF((canvasWidth - drawWidth) / 2, (canvasHeight - drawHeight) / 2, drawWidth, drawHeight);
-            return Draw(image, canvasWidth, canvasHeight, Color.Transparent, target, source);
+            return Draw(image, canvasWidth, canvasHeight, target, source);
         }
 
-        static Bitmap Draw(Image image, int width, int height, Color background, RectangleF target, RectangleF source)
+        static Bitmap Draw(Image image, int width, int height, RectangleF target, RectangleF source)
         {
             var result = new Bitmap(Math.Max(1, width), Math.Max(1, height), PixelFormat.Format32bppArgb);
             using (var g = Graphics.FromImage(result))
             {
-                g.Clear(background);
+                g.Clear(Color.Transparent);
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 g.PixelOffsetMode = PixelOffsetMode.HighQuality;
                 g.DrawImage(image, target, source, GraphicsUnit.Pixel);
