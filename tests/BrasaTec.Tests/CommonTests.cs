@@ -74,14 +74,15 @@ namespace BrasaTec.Tests
         }
 
         /// <summary>Sends a file the way the host does: chunks in transfer blocks, then rebuilds it.</summary>
-        static void SendFile(string source, string target, out string sentHash, out string receivedHash)
+        static void SendFile(DNZStandardFromFile from, string source, string target, bool receiverChecksums, out string sentHash, out string receivedHash)
         {
-            var from = new DNZStandardFromFile();
             var to = new DNZStandardToFile();
             from.OpenFile(source);
             from.SetReadChunkSize(4 * 1024 * 1024);
             from.SetTransferBlockSize(1024 * 1024);
             to.OpenOutputFile(target);
+            if (!receiverChecksums)
+                to.DisableChecksums();
             var length = from.GetFileLength();
             while (from.PrepareNextBlock(out _, out var compressedHash) > 0)
             {
@@ -99,9 +100,10 @@ namespace BrasaTec.Tests
         }
 
         [Theory]
-        [InlineData(9 * 1024 * 1024)]
-        [InlineData(8 * 1024 * 1024)]
-        public void ZStandardTransferRebuildsFileWithMatchingHashes(int length)
+        [InlineData(9 * 1024 * 1024, true)]
+        [InlineData(8 * 1024 * 1024, true)]
+        [InlineData(5 * 1024 * 1024, false)]
+        public void ZStandardTransferRebuildsFileWithMatchingHashes(int length, bool receiverChecksums)
         {
             var dir = TestFiles.NewFolder();
             var source = Path.Combine(dir, "source.bin");
@@ -109,24 +111,45 @@ namespace BrasaTec.Tests
             new Random(length).NextBytes(data);
             Array.Clear(data, 0, length / 2);
             File.WriteAllBytes(source, data);
+            var from = new DNZStandardFromFile();
 
-            SendFile(source, Path.Combine(dir, "target.bin"), out var sentHash, out var receivedHash);
+            SendFile(from, source, Path.Combine(dir, "target.bin"), receiverChecksums, out var sentHash, out var receivedHash);
 
             Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "target.bin")));
             Assert.Equal(TestFiles.Sha256Hex(data), sentHash);
-            Assert.Equal(sentHash, receivedHash);
+            Assert.Equal(receiverChecksums ? sentHash : null, receivedHash);
+
+            // The same sender then sends an empty file, whose hash is its own.
+            File.WriteAllBytes(source, new byte[0]);
+            SendFile(from, source, Path.Combine(dir, "empty.bin"), true, out sentHash, out _);
+            Assert.Equal(TestFiles.Sha256Hex(new byte[0]), sentHash);
         }
 
         [Fact]
-        public void ZStandardWriteChunkReportsHashMismatch()
+        public void ZStandardWriteChunkReportsHashMismatchAndTakesTheChunkAgain()
         {
+            var dir = TestFiles.NewFolder();
+            File.WriteAllBytes(Path.Combine(dir, "s.bin"), Check);
+            var from = new DNZStandardFromFile();
+            from.OpenFile(Path.Combine(dir, "s.bin"));
+            from.PrepareNextBlock(out _, out var compressedHash);
+            var block = from.ReadTransferBlock(out var blockHash);
             var to = new DNZStandardToFile();
-            to.OpenOutputFile(Path.Combine(TestFiles.NewFolder(), "t.bin"));
+            to.OpenOutputFile(Path.Combine(dir, "t.bin"));
             Assert.False(to.WriteChunk(new byte[] { 1, 2, 3 }, true, new string('0', 64), out var mismatch));
             Assert.True(mismatch);
             Assert.False(to.WriteTransferBlock(new byte[] { 1 }, "00", out mismatch));
             Assert.True(mismatch);
+
+            // A chunk rejected for its hash passes when its blocks are sent again.
+            to.WriteTransferBlock(block, blockHash, out _);
+            Assert.False(to.WriteChunkForTransferBlocks(true, new string('0', 64), out mismatch));
+            Assert.True(mismatch);
+            to.WriteTransferBlock(block, blockHash, out _);
+            Assert.True(to.WriteChunkForTransferBlocks(true, compressedHash, out mismatch));
             to.CloseFile();
+            from.CloseFile();
+            Assert.Equal(Check, File.ReadAllBytes(Path.Combine(dir, "t.bin")));
         }
 
         internal static byte[] TransparentPng(int width, int height)

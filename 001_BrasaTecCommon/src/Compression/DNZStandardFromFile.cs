@@ -66,6 +66,7 @@ namespace BrasaTec.Common.Compression
             // Checksums are switched back on at every open, so DisableChecksums has to be called
             // after OpenFile.
             _fileHasher.InitSHA256();
+            _fileHash256 = null;
             _enableChecksums = true;
 
             _inputFileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);

@@ -131,6 +131,8 @@ namespace BrasaTec.Common.Compression
                 if (!chunkHash.EqualsI(hash))
                 {
                     hashMismatch = true;
+                    // The rejected blocks are dropped so the chunk can be sent again.
+                    _chunkBuffer = null;
                     return false;
                 }
             }
@@ -158,10 +160,10 @@ namespace BrasaTec.Common.Compression
                                 {
                                     _fileHasher.AddData(chunkData);
                                 }
-                                // The stream is rewound after ToArray so the copy below writes
-                                // from the start.
-                                output.Position = 0;
                             }
+                            // The stream is rewound after the decompression so the copy below
+                            // writes from the start.
+                            output.Position = 0;
                             output.CopyTo(_outputFileStream, 32 * 1024 * 1024);
                             // Flushing to disk after each chunk means a file that was written only
                             // part-way ends on a chunk boundary.
