@@ -18,9 +18,9 @@ namespace BrasaTec
             _value = obj;
         }
 
-        public void GetSuggestions()
+        public string GetSuggestions()
         {
-            var suggestions = string.Join("\r\n", _value.Suggestions);
+            return string.Join("\r\n", _value.Suggestions);
         }
 
         /// <summary>

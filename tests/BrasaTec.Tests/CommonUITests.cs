@@ -90,6 +90,11 @@ namespace BrasaTec.Tests
             host.ClearEventHandlers();
             Raise(control, "OnClick", EventArgs.Empty);
             Assert.Equal(2, Received.Count);
+
+            Subscribe(control, "EventClick");
+            host.SetEventHandlers();
+            Raise(control, "OnClick", EventArgs.Empty);
+            Assert.Equal(3, Received.Count);
             control.FindForm().Dispose();
         }
 
@@ -109,7 +114,8 @@ namespace BrasaTec.Tests
             {
                 c.GetDataText(e, true), c.GetFileDropList(e), c.GetDataUniformResourceLocator(e, false, false),
                 c.LoadFileGroupData(e), c.GetFileGroupDataCount, c.GetFileGroupDataFileName(1), c.GetFileGroupDataBinary(1),
-                c.GetDataImageBmpBinary(e, false)
+                c.GetDataImageBmpBinary(e, false),
+                c.SetDragDropEffects(e, DataFormats.FileDrop, DNEnumDragDropEffects.Move), c.SetDragDropEffects(e, DataFormats.Bitmap, DNEnumDragDropEffects.Copy)
             });
 
             Assert.Equal("dropped text", read[0]);
@@ -120,6 +126,7 @@ namespace BrasaTec.Tests
             Assert.Equal("second.bin", read[5]);
             Assert.Equal(new byte[] { 2, 3 }, read[6]);
             Assert.Null(read[7]);
+            Assert.Equal(new object[] { true, false }, read.Skip(8));
             control.FindForm().Dispose();
         }
 

@@ -22,7 +22,7 @@ namespace BrasaTec.CommonUI.Controls
         //
         private bool _eventHandlersClickSet;
         /// <summary>
-        /// These flags are set by the Enable methods, and nothing in this class resets them.
+        /// These flags are set by the Enable methods and reset by ClearEventHandlers.
         /// </summary>
         private bool _eventHandlersMouseClickSet;
         private bool _eventHandlersDoubleClickSet;
@@ -433,36 +433,67 @@ namespace BrasaTec.CommonUI.Controls
             // Removing a delegate that was never attached has no effect on a .NET event, so this
             // list can run whether or not each Enable method was called.
             _control.Click -= OnClick;
+            _eventHandlersClickSet = false;
             _control.MouseClick -= OnMouseClick;
+            _eventHandlersMouseClickSet = false;
             _control.DoubleClick -= OnDoubleClick;
+            _eventHandlersDoubleClickSet = false;
             _control.MouseDoubleClick -= OnMouseDoubleClick;
+            _eventHandlersMouseDoubleClickSet = false;
             _control.KeyUp -= OnKeyUp;
+            _eventHandlersKeyUpSet = false;
             _control.KeyDown -= OnKeyDown;
+            _eventHandlersKeyDownSet = false;
             _control.KeyPress -= OnKeyPress;
+            _eventHandlersKeyPressSet = false;
             _control.MouseDown -= OnMouseDown;
+            _eventHandlersMouseDownSet = false;
             _control.MouseUp -= OnMouseUp;
+            _eventHandlersMouseUpSet = false;
             _control.MouseMove -= OnMouseMove;
+            _eventHandlersMouseMoveSet = false;
             _control.MouseEnter -= OnMouseEnter;
+            _eventHandlersMouseEnterSet = false;
             _control.MouseLeave -= OnMouseLeave;
+            _eventHandlersMouseLeaveSet = false;
             _control.BackColorChanged -= OnBackColorChanged;
+            _eventHandlersBackColorChangedSet = false;
             _control.BackgroundImageChanged -= OnBackgroundImageChanged;
+            _eventHandlersBackgroundImageChangedSet = false;
             _control.FontChanged -= OnFontChanged;
+            _eventHandlersFontChangedSet = false;
             _control.ForeColorChanged -= OnForeColorChanged;
+            _eventHandlersForeColorChangedSet = false;
             _control.TextChanged -= OnTextChanged;
+            _eventHandlersTextChangedSet = false;
             _control.DragDrop -= OnDragDrop;
+            _eventHandlersDragDropSet = false;
             _control.DragEnter -= OnDragEnter;
+            _eventHandlersDragEnterSet = false;
             _control.DragOver -= OnDragOver;
+            _eventHandlersDragOverSet = false;
             _control.DragLeave -= OnDragLeave;
+            _eventHandlersDragLeaveSet = false;
             _control.Paint -= OnPaint;
+            _eventHandlersPaintSet = false;
             _control.Enter -= OnEnter;
+            _eventHandlersEnterSet = false;
             _control.GotFocus -= OnGotFocus;
+            _eventHandlersGotFocusSet = false;
             _control.Leave -= OnLeave;
+            _eventHandlersLeaveSet = false;
             _control.LostFocus -= OnLostFocus;
+            _eventHandlersLostFocusSet = false;
             _control.MouseCaptureChanged -= OnMouseCaptureChanged;
+            _eventHandlersMouseCaptureChangedSet = false;
             _control.MouseHover -= OnMouseHover;
+            _eventHandlersMouseHoverSet = false;
             _control.MouseWheel -= OnMouseWheel;
+            _eventHandlersMouseWheelSet = false;
             _control.Move -= OnMove;
+            _eventHandlersMoveSet = false;
             _control.Resize -= OnResize;
+            _eventHandlersResizeSet = false;
 
             // Setting the events to null drops every subscriber of the wrapper itself, so hosts
             // must subscribe again after this call.
@@ -1356,6 +1387,7 @@ namespace BrasaTec.CommonUI.Controls
             {
                 // set effects
                 drgevent.Effect = effects.ToDragDropEffects();
+                return true;
             }
             return false;
         }

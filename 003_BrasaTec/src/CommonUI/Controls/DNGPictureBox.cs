@@ -373,38 +373,71 @@ namespace BrasaTec.CommonUI.Controls
         public void ClearEventHandlers() 
         {
             _control.ForeColorChanged -= OnForeColorChanged;
+            _eventHandlersForeColorChangedSet = false;
             _control.FontChanged -= OnFontChanged;
+            _eventHandlersFontChangedSet = false;
             _control.LoadCompleted -= OnLoadCompleted;
+            _eventHandlersLoadCompletedSet = false;
             _control.LoadProgressChanged -= OnLoadProgressChanged;
+            _eventHandlersLoadProgressChangedSet = false;
             _control.TextChanged -= OnTextChanged;
+            _eventHandlersTextChangedSet = false;
             _control.Enter -= OnEnter;
+            _eventHandlersEnterSet = false;
             _control.KeyUp -= OnKeyUp;
+            _eventHandlersKeyUpSet = false;
             _control.KeyDown -= OnKeyDown;
+            _eventHandlersKeyDownSet = false;
             _control.KeyPress -= OnKeyPress;
+            _eventHandlersKeyPressSet = false;
             _control.Leave -= OnLeave;
+            _eventHandlersLeaveSet = false;
             _control.BackColorChanged -= OnBackColorChanged;
+            _eventHandlersBackColorChangedSet = false;
             _control.BackgroundImageChanged -= OnBackgroundImageChanged;
+            _eventHandlersBackgroundImageChangedSet = false;
             _control.Click -= OnClick;
+            _eventHandlersClickSet = false;
             _control.DragDrop -= OnDragDrop;
+            _eventHandlersDragDropSet = false;
             _control.DragEnter -= OnDragEnter;
+            _eventHandlersDragEnterSet = false;
             _control.DragOver -= OnDragOver;
+            _eventHandlersDragOverSet = false;
             _control.DragLeave -= OnDragLeave;
+            _eventHandlersDragLeaveSet = false;
             _control.Paint -= OnPaint;
+            _eventHandlersPaintSet = false;
             _control.DoubleClick -= OnDoubleClick;
+            _eventHandlersDoubleClickSet = false;
             _control.GotFocus -= OnGotFocus;
+            _eventHandlersGotFocusSet = false;
             _control.LostFocus -= OnLostFocus;
+            _eventHandlersLostFocusSet = false;
             _control.MouseClick -= OnMouseClick;
+            _eventHandlersMouseClickSet = false;
             _control.MouseDoubleClick -= OnMouseDoubleClick;
+            _eventHandlersMouseDoubleClickSet = false;
             _control.MouseCaptureChanged -= OnMouseCaptureChanged;
+            _eventHandlersMouseCaptureChangedSet = false;
             _control.MouseDown -= OnMouseDown;
+            _eventHandlersMouseDownSet = false;
             _control.MouseEnter -= OnMouseEnter;
+            _eventHandlersMouseEnterSet = false;
             _control.MouseLeave -= OnMouseLeave;
+            _eventHandlersMouseLeaveSet = false;
             _control.MouseHover -= OnMouseHover;
+            _eventHandlersMouseHoverSet = false;
             _control.MouseMove -= OnMouseMove;
+            _eventHandlersMouseMoveSet = false;
             _control.MouseUp -= OnMouseUp;
+            _eventHandlersMouseUpSet = false;
             _control.MouseWheel -= OnMouseWheel;
+            _eventHandlersMouseWheelSet = false;
             _control.Move -= OnMove;
+            _eventHandlersMoveSet = false;
             _control.Resize -= OnResize;
+            _eventHandlersResizeSet = false;
 
             EventForeColorChanged = null;
             EventFontChanged = null;
@@ -1015,6 +1048,7 @@ namespace BrasaTec.CommonUI.Controls
             if (string.IsNullOrEmpty(format) || (!string.IsNullOrEmpty(format) && dragEventArgs.Data.GetDataPresent(format)))
             {
                 dragEventArgs.Effect = effects.ToDragDropEffects();
+                return true;
             }
             return false;
         }

@@ -276,34 +276,58 @@ namespace BrasaTec.CommonUI.Controls
         public void ClearEventHandlers()
         {
             _control.TextChanged -= OnTextChanged;
+            _eventHandlersTextChangedSet = false;
 
             _control.SelectionChanged -= OnSelectionChanged;
+            _eventHandlersSelectionChangedSet = false;
 
             _control.MouseDoubleClick -= OnMouseDoubleClick;
+            _eventHandlersMouseDoubleClickSet = false;
             _control.MouseDown -= OnMouseDown;
+            _eventHandlersMouseDownSet = false;
             _control.MouseUp -= OnMouseUp;
+            _eventHandlersMouseUpSet = false;
             _control.MouseLeftButtonDown -= OnMouseLeftButtonDown;
+            _eventHandlersMouseLeftButtonDownSet = false;
             _control.MouseLeftButtonUp -= OnMouseLeftButtonUp;
+            _eventHandlersMouseLeftButtonUpSet = false;
             _control.MouseRightButtonDown -= OnMouseRightButtonDown;
+            _eventHandlersMouseRightButtonDownSet = false;
             _control.MouseRightButtonUp -= OnMouseRightButtonUp;
+            _eventHandlersMouseRightButtonUpSet = false;
             _control.MouseMove -= OnMouseMove;
+            _eventHandlersMouseMoveSet = false;
             _control.MouseWheel -= OnMouseWheel;
+            _eventHandlersMouseWheelSet = false;
             _control.MouseEnter -= OnMouseEnter;
+            _eventHandlersMouseEnterSet = false;
             _control.MouseLeave -= OnMouseLeave;
+            _eventHandlersMouseLeaveSet = false;
 
             _control.KeyDown -= OnKeyDown;
+            _eventHandlersKeyDownSet = false;
             _control.KeyUp -= OnKeyUp;
+            _eventHandlersKeyUpSet = false;
             _control.GotKeyboardFocus -= OnGotKeyboardFocus;
+            _eventHandlersGotKeyboardFocusSet = false;
             _control.LostKeyboardFocus -= OnLostKeyboardFocus;
+            _eventHandlersLostKeyboardFocusSet = false;
             _control.TextInput -= OnTextInput;
+            _eventHandlersTextInputSet = false;
 
             _control.DragEnter -= OnDragEnter;
+            _eventHandlersDragEnterSet = false;
             _control.DragOver -= OnDragOver;
+            _eventHandlersDragOverSet = false;
             _control.DragLeave -= OnDragLeave;
+            _eventHandlersDragLeaveSet = false;
             _control.Drop -= OnDrop;
+            _eventHandlersDropSet = false;
 
             _control.GotFocus -= OnGotFocus;
+            _eventHandlersGotFocusSet = false;
             _control.LostFocus -= OnLostFocus;
+            _eventHandlersLostFocusSet = false;
 
             EventTextChanged = null;
 

@@ -177,20 +177,35 @@ public class DNGWebBrowser : UserControl
     public void ClearEventHandlers()
     {
         _control.CanGoBackChanged -= OnCanGoBackChanged;
+        _eventHandlersCanGoBackChangedSet = false;
         _control.CanGoForwardChanged -= OnCanGoForwardChanged;
+        _eventHandlersCanGoForwardChangedSet = false;
         _control.DocumentCompleted -= OnDocumentCompleted;
+        _eventHandlersDocumentCompletedSet = false;
         _control.DocumentTitleChanged -= OnDocumentTitleChanged;
+        _eventHandlersDocumentTitleChangedSet = false;
         _control.EncryptionLevelChanged -= OnEncryptionLevelChanged;
+        _eventHandlersEncryptionLevelChangedSet = false;
         _control.FileDownload -= OnFileDownload;
+        _eventHandlersFileDownloadSet = false;
         _control.Navigated -= OnNavigated;
+        _eventHandlersNavigatedSet = false;
         _control.Navigating -= OnNavigating;
+        _eventHandlersNavigatingSet = false;
         _control.NewWindow -= OnNewWindow;
+        _eventHandlersNewWindowSet = false;
         _control.ProgressChanged -= OnProgressChanged;
+        _eventHandlersProgressChangedSet = false;
         _control.StatusTextChanged -= OnStatusTextChanged;
+        _eventHandlersStatusTextChangedSet = false;
         _control.GotFocus -= OnGotFocus;
+        _eventHandlersGotFocusSet = false;
         _control.LostFocus -= OnLostFocus;
+        _eventHandlersLostFocusSet = false;
         _control.Move -= OnMove;
+        _eventHandlersMoveSet = false;
         _control.Resize -= OnResize;
+        _eventHandlersResizeSet = false;
         EventCanGoBackChanged = null;
         EventCanGoForwardChanged = null;
         EventDocumentCompleted = null;

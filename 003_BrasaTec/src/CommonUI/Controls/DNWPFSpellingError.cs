@@ -19,10 +19,10 @@ namespace BrasaTec.CommonUI.Controls
 
         internal System.Windows.Controls.SpellingError SpellingError { get => _value; }
 
-        public void GetSuggestions()
+        public string GetSuggestions()
         {
             // Suggestions are joined with CRLF, one per line; no suggestions give an empty string.
-            String.Join("\r\n", _value.Suggestions);
+            return String.Join("\r\n", _value.Suggestions);
         }
     }
 }
