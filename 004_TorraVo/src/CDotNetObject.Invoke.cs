@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 
@@ -38,8 +39,9 @@ namespace TorraVo
 
         /// <summary>
         /// Finds the public member by name and argument count (a method whose parameters the
-        /// arguments convert to; else a property, read with no argument, written with one) and
-        /// calls it on the target, or on the type itself when target is null.
+        /// arguments convert to, one that takes each argument as it is first; else a property or
+        /// field, read with no argument, written with one) and calls it on the target, or on the
+        /// type itself when target is null. Out and ref values go back into their argument cells.
         /// </summary>
         unsafe private int InvokeMethod(Type targetType, object target, string memberName, Convert converter, DskParam* pParams, DskParam* pReturn)
         {
@@ -47,20 +49,27 @@ namespace TorraVo
             {
                 int count = Convert.ParamCount(pParams) - 1;
                 BindingFlags flags = BindingFlags.Public | BindingFlags.Static | (target == null ? 0 : BindingFlags.Instance);
+                object[] given = new object[count];
+                for (int i = 0; i < count; i++)
+                {
+                    given[i] = converter.FromDskParam(Convert.ParamAt(pParams, i + 1), typeof(object));
+                }
                 Exception conversionError = null;
-                foreach (MethodInfo method in targetType.GetMethods(flags))
+                IEnumerable<MethodInfo> methods = targetType.GetMethods(flags)
+                    .Where(m => m.Name == memberName && m.GetParameters().Length == count && !m.ContainsGenericParameters)
+                    .OrderBy(m => TakesAsIs(m.GetParameters(), given) ? 0 : 1);
+                foreach (MethodInfo method in methods)
                 {
                     ParameterInfo[] parameters = method.GetParameters();
-                    if (method.Name != memberName || parameters.Length != count || method.ContainsGenericParameters)
-                    {
-                        continue;
-                    }
                     object[] args = new object[count];
                     try
                     {
                         for (int i = 0; i < count; i++)
                         {
-                            args[i] = converter.FromDskParam(Convert.ParamAt(pParams, i + 1), parameters[i].ParameterType);
+                            Type type = ArgumentType(parameters[i]);
+                            args[i] = parameters[i].IsOut && parameters[i].ParameterType.IsByRef
+                                ? (type.IsValueType ? Activator.CreateInstance(type) : null)
+                                : converter.FromDskParam(Convert.ParamAt(pParams, i + 1), type);
                         }
                     }
                     catch (DataConversionException exception)
@@ -68,7 +77,15 @@ namespace TorraVo
                         conversionError = exception;
                         continue;
                     }
-                    return converter.ToDskParam(method.Invoke(target, args), pReturn);
+                    object result = method.Invoke(target, args);
+                    for (int i = 0; i < count; i++)
+                    {
+                        if (parameters[i].ParameterType.IsByRef)
+                        {
+                            converter.ToDskParam(args[i], Convert.ParamAt(pParams, i + 1));
+                        }
+                    }
+                    return converter.ToDskParam(result, pReturn);
                 }
 
                 PropertyInfo property = targetType.GetProperties(flags)
@@ -82,6 +99,17 @@ namespace TorraVo
                     property.SetValue(target, converter.FromDskParam(Convert.ParamAt(pParams, 1), property.PropertyType), null);
                     return converter.ToDskParam(null, pReturn);
                 }
+                FieldInfo field = targetType.GetField(memberName, flags);
+                if (field != null && count == 0)
+                {
+                    return converter.ToDskParam(field.GetValue(target), pReturn);
+                }
+                // A read-only or constant field is only read.
+                if (field != null && count == 1 && !field.IsInitOnly && !field.IsLiteral)
+                {
+                    field.SetValue(target, converter.FromDskParam(Convert.ParamAt(pParams, 1), field.FieldType));
+                    return converter.ToDskParam(null, pReturn);
+                }
                 throw conversionError ?? new MissingMemberException(string.Format(
                     "{0} has no public member {1} taking {2} argument(s).", targetType.FullName, memberName, count));
             }
@@ -93,6 +121,30 @@ namespace TorraVo
             {
                 return this.ReportError(exception, InvokeError, memberName, null);
             }
+        }
+
+        /// <summary>
+        /// The type a parameter's value has: a by-ref parameter is matched on its element type.
+        /// </summary>
+        private static Type ArgumentType(ParameterInfo parameter)
+        {
+            return parameter.ParameterType.IsByRef ? parameter.ParameterType.GetElementType() : parameter.ParameterType;
+        }
+
+        /// <summary>
+        /// True when each parameter takes its argument's own value as it is, with no conversion.
+        /// </summary>
+        private static bool TakesAsIs(ParameterInfo[] parameters, object[] given)
+        {
+            for (int i = 0; i < given.Length; i++)
+            {
+                Type type = ArgumentType(parameters[i]);
+                if (given[i] == null ? type.IsValueType && Nullable.GetUnderlyingType(type) == null : !type.IsInstanceOfType(given[i]))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         /// <summary>

@@ -143,7 +143,11 @@ namespace TorraVo
                     value = (char) dp->integer;
                     break;
                 case DskParam.Byte:
+                    value = (byte) dp->integer;
+                    break;
                 case DskParam.Integer:
+                    value = (int) dp->integer;
+                    break;
                 case DskParam.Integer64:
                     value = dp->integer;
                     break;

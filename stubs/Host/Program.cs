@@ -174,6 +174,7 @@ namespace Host
             var cells = new DskParam[parts.Length];
             cells[0] = Text(DskParam.StringUtf8, parts[0]);
             for (var i = 1; i < parts.Length; i++) cells[i] = Parse(parts[i]);
+            var sent = (DskParam[]) cells.Clone();
             Release(ref last);
             int rc;
             fixed (DskParam* body = cells)
@@ -182,6 +183,13 @@ namespace Host
                 DskParam list = new DskParam { format = DskParam.ParamList, length = cells.Length, body = (IntPtr) body };
                 rc = proxy.Invoke(&list, result);
                 if (rc == 0) Console.WriteLine("{0} -> {1}", parts[0], Show(result));
+                for (var i = 1; i < cells.Length; i++)
+                {
+                    if (cells[i].Equals(sent[i])) continue;
+                    // The call wrote this cell back (an out or ref argument): shown, its old body freed.
+                    Console.WriteLine("  argument {0} -> {1}", i, Show(&body[i]));
+                    Release(ref sent[i]);
+                }
                 for (var i = 0; i < cells.Length; i++) Release(&body[i]);
             }
             return rc;
@@ -207,11 +215,20 @@ namespace Host
                     return 0;
                 case DskHost.ThreadJump:
                     var eventData = (IntPtr) pParam->integer;
+                    // The handler is found now, so a teardown before the jump runs does not lose it;
+                    // one already torn down is refused, and the worker does not wait.
+                    Proxies.TryGetValue(id, out var owner);
+                    var handler = owner?.FindEvent(name);
+                    if (handler == null)
+                    {
+                        Console.WriteLine("thread jump for {0} refused: no such event", name);
+                        return -1;
+                    }
                     Console.WriteLine("thread jump for {0} asked from another thread", name);
                     HostThreadQueue.Add(() =>
                     {
                         DskHandle handle = new DskHandle();
-                        Proxies[id].FindEvent(name).ThreadJump(&handle, (void*) eventData);
+                        handler.ThreadJump(&handle, (void*) eventData);
                     });
                     return 0;
             }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using TorraVo;
 using Xunit;
@@ -44,6 +45,56 @@ namespace BrasaTec.Tests
 
             Assert.Equal("ProcessorCount -> " + Environment.ProcessorCount + "\n",
                 Host("--static", "mscorlib", "System.Environment", "ProcessorCount"));
+
+            // Out values come back in their argument cells; public fields read and write like properties.
+            var png = BitConverter.ToString(CommonTests.TransparentPng(7, 5)).Replace("-", "");
+            Assert.Equal("PictureSizeInt -> null\n  argument 2 -> 7\n  argument 3 -> 5\nImageOptionWidth -> null\nImageOptionWidth -> 20\n",
+                Host("BrasaTec.Common", "BrasaTec.Common.Imaging.DNImage", "PictureSizeInt|x:" + png + "|i:0|i:0", "ImageOptionWidth|i:20", "ImageOptionWidth"));
+            // An overload that takes the cells as they are wins over one that narrows them.
+            Assert.Equal("PI -> 3.1415926535897931\nMax -> 2.5\nAbs -> 2.7\nMax -> 1.5m\nMax -> 7\n",
+                Host("--static", "mscorlib", "System.Math", "PI", "Max|r:1.5|r:2.5", "Abs|r:-2.7", "Max|m:1.25|m:1.5", "Max|i:3|i:7"));
+            // An Integer cell arrives as an Int32, an Integer64 cell as an Int64.
+            Assert.Equal("Add -> 0\nContains -> false\nContains -> true\n",
+                Host("mscorlib", "System.Collections.ArrayList", "Add|i:5", "Contains|l:5", "Contains|i:5"));
+        }
+
+        /// <summary>The value a Host.exe line shows after its arrow, without quotes or the x: of bytes.</summary>
+        static string Shown(string line)
+        {
+            return line.Substring(line.IndexOf("-> ") + 3).Trim('"').Replace("x:", "");
+        }
+
+        [Fact]
+        public void ZStandardTransferRunsThroughHostCallsWithHashesInOutCells()
+        {
+            var dir = TestFiles.NewFolder();
+            var data = new byte[9 * 1024 * 1024];
+            var random = new Random(9);
+            for (var i = 0; i < data.Length; i += 4096) data[i] = (byte) random.Next(256);
+            File.WriteAllBytes(Path.Combine(dir, "source.bin"), data);
+
+            var sent = Host("BrasaTec.Common", "BrasaTec.Common.Compression.DNZStandardFromFile", "OpenFile|s:" + Path.Combine(dir, "source.bin"),
+                "SetReadChunkSize|i:4194304", "PrepareNextBlock|s:|s:", "ReadTransferBlock|s:", "PrepareNextBlock|s:|s:", "ReadTransferBlock|s:",
+                "PrepareNextBlock|s:|s:", "ReadTransferBlock|s:", "PrepareNextBlock|s:|s:", "GetFileHash256").Split('\n');
+            var steps = new System.Collections.Generic.List<string> { "OpenOutputFile|s:" + Path.Combine(dir, "target.bin") };
+            for (var k = 0; k < sent.Length; k++)
+            {
+                // PrepareNextBlock's out cells hold the chunk's hashes, ReadTransferBlock's the block's.
+                if (!sent[k].StartsWith("PrepareNextBlock -> ") || Shown(sent[k]) == "-1") continue;
+                steps.Add("WriteTransferBlock|x:" + Shown(sent[k + 3]) + "|s:" + Shown(sent[k + 4]) + "|b:true");
+                var final = Shown(sent[k + 5]) == "-1";
+                steps.Add("WriteChunkForTransferBlocks|b:" + (final ? "true" : "false") + "|s:" + Shown(sent[k + 2]) + "|b:true");
+            }
+            steps.Add("GetFileHash256");
+            steps.Add("CloseFile");
+            var received = Host(new[] { "BrasaTec.Common", "BrasaTec.Common.Compression.DNZStandardToFile" }.Concat(steps).ToArray());
+
+            Assert.Equal(9, steps.Count);
+            Assert.Equal(3, received.Split('\n').Count(line => line == "WriteChunkForTransferBlocks -> true"));
+            Assert.Equal(6, received.Split('\n').Count(line => line == "  argument 3 -> false"));
+            Assert.Equal(data, File.ReadAllBytes(Path.Combine(dir, "target.bin")));
+            Assert.Contains("GetFileHash256 -> \"" + TestFiles.Sha256Hex(data) + "\"\n", received);
+            Assert.Contains("GetFileHash256 -> \"" + TestFiles.Sha256Hex(data) + "\"\n", string.Join("\n", sent));
         }
 
         [Fact]
