@@ -49,6 +49,7 @@ namespace TorraVo
             {
                 int count = Convert.ParamCount(pParams) - 1;
                 BindingFlags flags = BindingFlags.Public | BindingFlags.Static | (target == null ? 0 : BindingFlags.Instance);
+                // Each cell is read once; every overload converts the value read.
                 object[] given = new object[count];
                 for (int i = 0; i < count; i++)
                 {
@@ -69,7 +70,7 @@ namespace TorraVo
                             Type type = ArgumentType(parameters[i]);
                             args[i] = parameters[i].IsOut && parameters[i].ParameterType.IsByRef
                                 ? (type.IsValueType ? Activator.CreateInstance(type) : null)
-                                : converter.FromDskParam(Convert.ParamAt(pParams, i + 1), type);
+                                : converter.ChangeType(given[i], type, Convert.ParamAt(pParams, i + 1)->format);
                         }
                     }
                     catch (DataConversionException exception)

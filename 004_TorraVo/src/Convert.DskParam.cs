@@ -175,7 +175,10 @@ namespace TorraVo
             return this.ChangeType(value, type, dp->format);
         }
 
-        private object ChangeType(object value, Type type, short format)
+        /// <summary>
+        /// Converts a value read from a host cell of the given format to the .NET type.
+        /// </summary>
+        internal object ChangeType(object value, Type type, short format)
         {
             Type target = Nullable.GetUnderlyingType(type) ?? type;
             if (value == null)
