@@ -15,6 +15,7 @@ using BrasaTec.Common.Imaging;
 using BrasaTec.Common.IO;
 using BrasaTec.Common.Machine;
 using BrasaTec.Common.Network;
+using BrasaTec.Common.Windows;
 using Xunit;
 
 namespace BrasaTec.Tests
@@ -327,8 +328,10 @@ namespace BrasaTec.Tests
             try
             {
                 var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                var row = TcpTable.GetAllTcpConnections.Single(r =>
-                    IPAddress.NetworkToHostOrder((short)r.DwLocalPort) == (short)port);
+                bool Ours(NativeMethods.MibTcprowOwnerPid r) => IPAddress.NetworkToHostOrder((short)r.DwLocalPort) == (short)port;
+                // The table comes back empty when it grew between its size query and its read
+                // (other tests open connections meanwhile): read it again.
+                var row = Enumerable.Range(0, 50).Select(_ => TcpTable.GetAllTcpConnections).First(t => t.Any(Ours)).Single(Ours);
                 Assert.Equal(2u, row.DwState); // MIB_TCP_STATE_LISTEN
                 Assert.Equal(IPAddress.Loopback, new IPAddress(row.DwLocalAddr));
                 Assert.Equal((uint)Process.GetCurrentProcess().Id, row.DwOwningPid);
