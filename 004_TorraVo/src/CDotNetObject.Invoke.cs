@@ -49,7 +49,7 @@ namespace TorraVo
             {
                 int count = Convert.ParamCount(pParams) - 1;
                 BindingFlags flags = BindingFlags.Public | BindingFlags.Static | (target == null ? 0 : BindingFlags.Instance);
-                // Each cell is read once; every overload converts the value read.
+                // Each cell is read once; every overload, property or field converts the value read.
                 object[] given = new object[count];
                 for (int i = 0; i < count; i++)
                 {
@@ -97,7 +97,7 @@ namespace TorraVo
                 }
                 if (property != null && count == 1 && property.CanWrite)
                 {
-                    property.SetValue(target, converter.FromDskParam(Convert.ParamAt(pParams, 1), property.PropertyType), null);
+                    property.SetValue(target, converter.ChangeType(given[0], property.PropertyType, Convert.ParamAt(pParams, 1)->format), null);
                     return converter.ToDskParam(null, pReturn);
                 }
                 FieldInfo field = targetType.GetField(memberName, flags);
@@ -108,7 +108,7 @@ namespace TorraVo
                 // A read-only or constant field is only read.
                 if (field != null && count == 1 && !field.IsInitOnly && !field.IsLiteral)
                 {
-                    field.SetValue(target, converter.FromDskParam(Convert.ParamAt(pParams, 1), field.FieldType));
+                    field.SetValue(target, converter.ChangeType(given[0], field.FieldType, Convert.ParamAt(pParams, 1)->format));
                     return converter.ToDskParam(null, pReturn);
                 }
                 throw conversionError ?? new MissingMemberException(string.Format(
