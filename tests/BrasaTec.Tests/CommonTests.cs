@@ -127,6 +127,26 @@ namespace BrasaTec.Tests
         }
 
         [Fact]
+        public void ZStandardChunkCompressedAgainCountsOnceInTheFileHash()
+        {
+            var dir = TestFiles.NewFolder();
+            var data = new byte[5 * 1024 * 1024];
+            new Random(5).NextBytes(data);
+            File.WriteAllBytes(Path.Combine(dir, "s.bin"), data);
+            var from = new DNZStandardFromFile();
+            from.OpenFile(Path.Combine(dir, "s.bin"));
+            from.SetReadChunkSize(4 * 1024 * 1024);
+            while (from.PrepareNextBlock(out _, out _) > 0)
+            {
+                // Each chunk is taken again from its start, as a sender does to send it again.
+                from.SetChunkStartPosition(from.GetChunkStartPosition());
+                from.PrepareNextBlock(out _, out _);
+            }
+            from.CloseFile();
+            Assert.Equal(TestFiles.Sha256Hex(data), from.GetFileHash256());
+        }
+
+        [Fact]
         public void ZStandardWriteChunkReportsHashMismatchAndTakesTheChunkAgain()
         {
             var dir = TestFiles.NewFolder();
@@ -223,6 +243,18 @@ namespace BrasaTec.Tests
         }
 
         [Fact]
+        public void ImageRotationKeepsItsDirection()
+        {
+            // Turned back a quarter, the red top-left pixel ends at the bottom left.
+            var image = new DNImage { ImageOptionRotate = -90 };
+            using (var bitmap = new Bitmap(new MemoryStream(image.ApplyImageOptionsTransformation(TransparentPng(40, 20)))))
+            {
+                Assert.True(bitmap.GetPixel(0, 39).A > 0);
+                Assert.Equal(0, bitmap.GetPixel(19, 0).A);
+            }
+        }
+
+        [Fact]
         public void DirectoryListsCopiesEmptiesAndDeletesATree()
         {
             var root = TestFiles.NewFolder();
@@ -253,6 +285,34 @@ namespace BrasaTec.Tests
             Assert.False(Directory.Exists(copy));
         }
 
+        static void Chattr(string change, string path)
+        {
+            using (var process = Process.Start("chattr", change + " \"" + path + "\""))
+            {
+                process.WaitForExit();
+                Assert.Equal(0, process.ExitCode);
+            }
+        }
+
+        [Fact]
+        public void EmptyFolderWithoutRecurseThrowsTheFilesItCouldNotDelete()
+        {
+            var dir = TestFiles.NewFolder();
+            File.WriteAllText(Path.Combine(dir, "a.txt"), "a");
+            var directory = new DNDirectory();
+            directory.Path(dir);
+            // An immutable folder refuses the delete even to root.
+            Chattr("+i", dir);
+            try
+            {
+                Assert.Contains("a.txt", Assert.ThrowsAny<Exception>(() => directory.EmptyFolder(false, true)).Message);
+            }
+            finally
+            {
+                Chattr("-i", dir);
+            }
+        }
+
         [Fact]
         public void FileOpensWritesReadsAndSeeks()
         {
@@ -264,6 +324,8 @@ namespace BrasaTec.Tests
             Assert.Equal(new byte[] { 3, 4 }, file.ReadBytes(0, 2));
             file.Seek(1, DNEnumSeekOrigin.Begin);
             Assert.Equal(new byte[] { 2, 3 }, file.ReadBytes(0, 2));
+            // The offset is where the bytes read start in the array.
+            Assert.Equal(new byte[] { 0, 4, 5 }, file.ReadBytes(1, 2));
             Assert.Equal(5, file.StreamLength);
             file.Close();
         }

@@ -24,6 +24,7 @@ namespace BrasaTec.Common.Compression
         DNHashChunked _fileHasher;
 
         long _chunkStartPosition;
+        long _fileHashedLength;
 
         public void SetCompressionLevel(int compressionLevel)
         {
@@ -67,6 +68,7 @@ namespace BrasaTec.Common.Compression
             // after OpenFile.
             _fileHasher.InitSHA256();
             _fileHash256 = null;
+            _fileHashedLength = 0;
             _enableChecksums = true;
 
             _inputFileStream = new FileStream(filePath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
@@ -149,15 +151,21 @@ namespace BrasaTec.Common.Compression
                         if (_enableChecksums)
                         {
                             chunkHash256 = new DNHash().DoSHA256(uncompressedBlock, 0, bytesRead);
-                            // The chunk that reaches the end of the file closes the file hash.
-                            if (_inputFileStream.Position >= _inputFileStream.Length)
+                            // A chunk read again after seeking back to its start is already in the
+                            // file hash, so only a chunk that starts where the hash stopped is added.
+                            if (_chunkStartPosition == _fileHashedLength)
                             {
-                                _fileHasher.AddFinalData(uncompressedBlock, 0, bytesRead);
-                                _fileHash256 = _fileHasher.GetChecksum();
-                            }
-                            else
-                            {
-                                _fileHasher.AddData(uncompressedBlock, 0, bytesRead);
+                                _fileHashedLength += bytesRead;
+                                // The chunk that reaches the end of the file closes the file hash.
+                                if (_inputFileStream.Position >= _inputFileStream.Length)
+                                {
+                                    _fileHasher.AddFinalData(uncompressedBlock, 0, bytesRead);
+                                    _fileHash256 = _fileHasher.GetChecksum();
+                                }
+                                else
+                                {
+                                    _fileHasher.AddData(uncompressedBlock, 0, bytesRead);
+                                }
                             }
                         }
 

@@ -31,13 +31,14 @@ namespace BrasaTec.Common.Crypto
         }
 
         /// <summary>
-        /// The HMAC object passed in is not disposed here.
+        /// The HMAC object passed in is disposed here.
         /// </summary>
         static string DoHMAC(HashAlgorithm hmacHashAlgorithm, string challenge)
         {
             var encoding = new UTF8Encoding();
             byte[] challengeBytes = encoding.GetBytes(challenge);
             var hash = hmacHashAlgorithm.ComputeHash(challengeBytes);
+            hmacHashAlgorithm.Dispose();
             return System.BitConverter.ToString(hash)
                                       .Replace("-", string.Empty)
                                       .ToLowerInvariant();

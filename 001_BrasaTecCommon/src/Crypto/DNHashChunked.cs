@@ -35,8 +35,8 @@ namespace BrasaTec.Common.Crypto
                 if (Algorithm.GetType() == typeof(CRC32))
                 {
                     var data = new byte[fileStream.Length];
-                    fileStream.Read(data, 0, data.Length);
-                    Algorithm.TransformFinalBlock(data, 0, data.Length);
+                    var read = fileStream.Read(data, 0, data.Length);
+                    Algorithm.TransformFinalBlock(data, 0, read);
                 }
                 else
                 {

@@ -111,19 +111,21 @@ namespace BrasaTec.Common.IO
                 }
             }
 
-            if (!recurse) return true;
-
-            foreach (var di in _di.GetDirectories())
+            // Without recurse the subfolders stay, and only the file errors are thrown below.
+            if (recurse)
             {
-                try
+                foreach (var di in _di.GetDirectories())
                 {
-                    // Delete(true) removes the subfolder with all its contents.
-                    if (di.Exists) di.Delete(true);
-                }
-                catch (Exception e)
-                {
-                    error = error + di.FullName + ": " + e.Message + "\r\n";
-                    if (!continueOnError) return false;
+                    try
+                    {
+                        // Delete(true) removes the subfolder with all its contents.
+                        if (di.Exists) di.Delete(true);
+                    }
+                    catch (Exception e)
+                    {
+                        error = error + di.FullName + ": " + e.Message + "\r\n";
+                        if (!continueOnError) return false;
+                    }
                 }
             }
 
@@ -176,9 +178,9 @@ namespace BrasaTec.Common.IO
                     if (sdi.Exists)
                     {
                         sdi.Attributes = sdi.Attributes & ~FileAttributes.ReadOnly;
-                        // The result of the nested call is not checked. Its failures reach this
-                        // catch only when the nested call throws.
-                        if (recurse) ClearReadOnlyRecurse(sdi, true, continueOnError);
+                        // A nested failure without continueOnError comes back as false and ends this
+                        // call too; with continueOnError it throws into the catch below.
+                        if (recurse && !ClearReadOnlyRecurse(sdi, true, continueOnError)) return false;
                     }
                 }
                 catch (Exception e)

@@ -190,9 +190,10 @@ namespace BrasaTec.Common.IO
 
         public byte[] ReadBytes(int offset, int count)
         {
-            // offset is a position in the returned array, not in the file. Reading starts at the
-            // current Position, and a short read leaves the rest of the array zero.
-            var result = new byte[count];
+            // offset is a position in the returned array, not in the file, so the array holds offset
+            // zero bytes before the count read. Reading starts at the current Position, and a short
+            // read leaves the rest of the array zero.
+            var result = new byte[offset + count];
             _fileStream.Read(result, offset, count);
             return result;
         }

@@ -38,10 +38,12 @@ namespace BrasaTec.Common.Imaging
         {
             using (var ms = new MemoryStream(imageData))
             {
-                var img = new Bitmap(ms);
-                var width = img.Width;
-                var height = img.Height;
-                return $"{width},{height}";
+                using (var img = new Bitmap(ms))
+                {
+                    var width = img.Width;
+                    var height = img.Height;
+                    return $"{width},{height}";
+                }
             }
         }
 
@@ -49,9 +51,11 @@ namespace BrasaTec.Common.Imaging
         {
             using (var ms = new MemoryStream(imageData))
             {
-                var img = new Bitmap(ms);
-                width = img.Width;
-                height = img.Height;
+                using (var img = new Bitmap(ms))
+                {
+                    width = img.Width;
+                    height = img.Height;
+                }
             }
         }
 
@@ -72,17 +76,19 @@ namespace BrasaTec.Common.Imaging
         {
             using (var ms = new MemoryStream(imageData))
             {
-                var img = new Bitmap(ms);
-                using (var msConvert = new MemoryStream())
+                using (var img = new Bitmap(ms))
                 {
-                    var imageFormat = ImageFormat.Bmp;
-                    // BMP is used as is; every other value goes through ToImageFormat.
-                    if (format != DNEnumImageFormat.BMP)
-                        imageFormat = format.ToImageFormat();
-                    img.Save(msConvert, imageFormat);
-                    if (msConvert.Length <= 0) return null;
-                    var data = msConvert.ToArray();
-                    return data;
+                    using (var msConvert = new MemoryStream())
+                    {
+                        var imageFormat = ImageFormat.Bmp;
+                        // BMP is used as is; every other value goes through ToImageFormat.
+                        if (format != DNEnumImageFormat.BMP)
+                            imageFormat = format.ToImageFormat();
+                        img.Save(msConvert, imageFormat);
+                        if (msConvert.Length <= 0) return null;
+                        var data = msConvert.ToArray();
+                        return data;
+                    }
                 }
             }
         }
@@ -125,11 +131,12 @@ namespace BrasaTec.Common.Imaging
             // SourceOver blends the source onto it, so transparent pixels show the background and
             // semi-transparent ones are mixed with it. The caller owns and disposes the result.
             var outputImage = new Bitmap(bitmap.Size.Width, bitmap.Size.Height, PixelFormat.Format24bppRgb);
-            var graphics = Graphics.FromImage(outputImage);
-
-            graphics.Clear(background);
-            graphics.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
-            graphics.DrawImage(bitmap, 0, 0);
+            using (var graphics = Graphics.FromImage(outputImage))
+            {
+                graphics.Clear(background);
+                graphics.CompositingMode = System.Drawing.Drawing2D.CompositingMode.SourceOver;
+                graphics.DrawImage(bitmap, 0, 0);
+            }
             return outputImage;
         }
 
@@ -171,7 +178,7 @@ namespace BrasaTec.Common.Imaging
                     if (ImageOptionMaxWidth >= 0)
                         s.MaxWidth = ImageOptionMaxWidth;
                     if (Math.Abs(ImageOptionRotate) > 0)
-                        s.Rotate = Math.Abs(ImageOptionRotate);
+                        s.Rotate = ImageOptionRotate;
 
                     if (!String.IsNullOrEmpty(ImageOptionFormat))
                         s.Format = ImageOptionFormat;

@@ -21,7 +21,7 @@ namespace BrasaTec.Common.WindowsCredential
 
         //------------------------------------------------------------------
         [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-        [DllImport("kernel32.dll", CharSet = CharSet.None, ExactSpelling = false, SetLastError = true)]
+        [DllImport("kernel32.dll", EntryPoint = "RtlZeroMemory", CharSet = CharSet.None, ExactSpelling = false, SetLastError = true)]
         internal static extern void ZeroMemory(IntPtr handle, uint length);
         //------------------------------------------------------------------
 
