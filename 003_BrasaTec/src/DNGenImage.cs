@@ -33,10 +33,8 @@ namespace BrasaTec
         /// </summary>
         public void LoadImageBinary(byte[] data)
         {
-            using (MemoryStream stream = new MemoryStream(data))
-            {
-                _value = Image.FromStream(stream);
-            }
+            // GDI+ reads the image from its stream while it lives, so the stream stays open with it.
+            _value = Image.FromStream(new MemoryStream(data));
         }
 
         public byte[] GetImageBmpBinary()

@@ -210,6 +210,9 @@ namespace BrasaTec.Tests
             Assert.True(font.IsBold() && font.IsItalic() && !font.IsUnderline());
             Assert.Equal(16, font.GetFontEMSize());
 
+            // Margins the host creates hold their sides.
+            Assert.Equal(25, new DNMargins { Left = 25 }.Left);
+
             var image = new DNGenImage();
             image.LoadImageBinary(new Common.Imaging.DNImage().ConvertPictureFormat(CommonTests.TransparentPng(4, 3), DNEnumImageFormat.PNG));
             Assert.Equal(DNEnumImageFormat.BMP, new Common.Imaging.DNImage().PictureType(image.GetImageBmpBinary()));

@@ -57,11 +57,9 @@ namespace BrasaTec.CommonUI.Controls
         }
         public void LoadImageBinary(byte[] data)
         {
-            // The loaded image replaces any earlier one held by this wrapper.
-            using (System.IO.MemoryStream buf = new System.IO.MemoryStream(data))
-            {
-                _value = System.Drawing.Image.FromStream(buf);
-            }
+            // The loaded image replaces any earlier one held by this wrapper. GDI+ reads the image
+            // from its stream while it lives, so the stream stays open with it.
+            _value = System.Drawing.Image.FromStream(new System.IO.MemoryStream(data));
         }
 
     }

@@ -12,7 +12,7 @@ namespace BrasaTec.CommonUI.Printers
 
         public DNMargins()
         {
-
+            _value = new Margins();
         }
 
         internal DNMargins(Margins obj)

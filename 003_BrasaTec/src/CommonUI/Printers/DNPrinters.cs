@@ -395,11 +395,11 @@ namespace BrasaTec.CommonUI.Printers
             sb.AppendLine($"{nameof(pSettings.Margins)}={pSettings.Margins}");
             WriteRectangle(sb, nameof(pSettings.Margins), pSettings.Margins);
             sb.AppendLine($"{nameof(pSettings.PaperSize)}={pSettings.PaperSize}");
-            sb.AppendLine($"{nameof(pSettings.PaperSize)}-Kind)={pSettings.PaperSize.Kind}");
-            sb.AppendLine($"{nameof(pSettings.PaperSize)}-RawKind)={pSettings.PaperSize.RawKind}");
+            sb.AppendLine($"{nameof(pSettings.PaperSize)}-Kind={pSettings.PaperSize.Kind}");
+            sb.AppendLine($"{nameof(pSettings.PaperSize)}-RawKind={pSettings.PaperSize.RawKind}");
             sb.AppendLine($"{nameof(pSettings.PaperSource)}={pSettings.PaperSource}");
-            sb.AppendLine($"{nameof(pSettings.PaperSource)}-Kind)={pSettings.PaperSource.Kind}");
-            sb.AppendLine($"{nameof(pSettings.PaperSource)}-RawKind)={pSettings.PaperSource.RawKind}");
+            sb.AppendLine($"{nameof(pSettings.PaperSource)}-Kind={pSettings.PaperSource.Kind}");
+            sb.AppendLine($"{nameof(pSettings.PaperSource)}-RawKind={pSettings.PaperSource.RawKind}");
             sb.AppendLine($"{nameof(pSettings.PrintableArea)}={pSettings.PrintableArea}");
             WriteRectangle(sb, nameof(pSettings.PrintableArea), pSettings.PrintableArea);
             sb.AppendLine($"{nameof(pSettings.PrinterResolution)}={pSettings.PrinterResolution}");
