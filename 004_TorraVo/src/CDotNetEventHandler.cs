@@ -141,10 +141,16 @@ namespace TorraVo
                 il.Emit(OpCodes.Ldloc_0);                   // Push array onto stack.
                 il.Emit(OpCodes.Ldc_I4, i-1);               // Push element index onto stack.
                 il.Emit(OpCodes.Ldarg_S, j);                // Push parameter.
-                // By-ref parameter types are not value types, so they are stored without boxing.
-                if (delegate_param_types[i].IsValueType)    // Box value type.
+                // A by-ref parameter is a pointer: the value it points at is loaded in its place.
+                Type argType = delegate_param_types[i];
+                if (argType.IsByRef)
                 {
-                    il.Emit(OpCodes.Box, delegate_param_types[i]);
+                    argType = argType.GetElementType();
+                    il.Emit(OpCodes.Ldobj, argType);
+                }
+                if (argType.IsValueType)                    // Box value type.
+                {
+                    il.Emit(OpCodes.Box, argType);
                 }
                 il.Emit(OpCodes.Stelem_Ref);                // Set array element.
             }

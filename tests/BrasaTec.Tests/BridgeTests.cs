@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -155,6 +156,40 @@ namespace BrasaTec.Tests
                 "callback onClick from proxy 1: \"EventClick\"(object 1000.1, object 1001.4) on the host's thread",
             }, Array.FindAll(lines, line => line.StartsWith("callback")));
             Assert.Contains("ControlGetText -> \"third\"", lines);
+        }
+
+        public class ByRefEventSource
+        {
+            public delegate void Changing(ref int value, out string text);
+            public event Changing Change;
+            public void Raise(int value) => Change(ref value, out _);
+        }
+
+        [Fact]
+        public unsafe void EventWithRefAndOutParametersReachesTheHostWithTheirValues()
+        {
+            var received = new List<string>();
+            DskHost.Entry = (id, command, param, ret, name, oid) =>
+            {
+                var cells = (DskParam*) param->body;
+                var converter = new TorraVo.Convert(null);
+                received.Add(name + " " + converter.FromDskParam(&cells[0], typeof(string)) + " " + converter.FromDskParam(&cells[1], typeof(int)) + " " + param->length);
+                return 0;
+            };
+            var proxy = new CDotNetObject(900);
+            try
+            {
+                var source = new ByRefEventSource();
+                proxy.SetTarget(source);
+                proxy.RegisterForEvent("Change", "onChange", true);
+                source.Raise(7);
+                Assert.Equal(new[] { "onChange Change 7 3" }, received);
+            }
+            finally
+            {
+                proxy.DestroyObject();
+                DskHost.Entry = null;
+            }
         }
 
         static unsafe object RoundTrip(object value, Type type)
