@@ -205,13 +205,13 @@ namespace BrasaTec
 			// check both the dlls and the argumens are not both set - this would loop!
 			if(!isChild && args.Length == 0)
 			{
-				// The parent only checks DLLs beside its own executable, passing bare file names;
-				// those resolve against the current directory, not necessarily exeParent.
+				// The parent only checks DLLs beside its own executable, passing their full paths, so
+				// they are found whatever the current directory.
 				string x64Dir = exeParent;
 				List<string> thisDlls = GetBrasaTecDlls(x64Dir);
 				List<string> thisCmdLine = new List<string>() { "--batch" };
 				thisCmdLine.AddRange(
-					thisDlls.Select(serverFile => Path.GetFileName(serverFile))
+					thisDlls.Select(serverFile => Path.GetFullPath(serverFile))
 					.Select(fileName => "--check=" + fileName));
 
 				commandLine = thisCmdLine.ToArray();

@@ -10,6 +10,8 @@ using System.Text;
 using BrasaTec.Common;
 using BrasaTec.Common.Compression;
 using BrasaTec.Common.Crypto;
+using BrasaTec.Common.Crypto.Certificate;
+using BrasaTec.Common.Extension;
 using BrasaTec.Common.Debugging;
 using BrasaTec.Common.Imaging;
 using BrasaTec.Common.IO;
@@ -348,6 +350,42 @@ namespace BrasaTec.Tests
                 file.WriteBytes(new byte[] { 2 }, 0, 1);
             file.Close();
             Assert.Equal(new byte[] { 1, 2 }, File.ReadAllBytes(path));
+        }
+
+        [Fact]
+        public void XmlFileLoadsWhileAnotherReaderHasItOpen()
+        {
+            var path = Path.Combine(TestFiles.NewFolder(), "a.xml");
+            File.WriteAllText(path, "<a>1</a>");
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+                Assert.Equal("1", path.LoadXmlFile(out var error)?.DocumentElement.InnerText + error);
+        }
+
+        const string Certificate = @"-----BEGIN CERTIFICATE-----
+MIICDjCCAXegAwIBAgIUICLzcsn+iuhztc3H+b7c4Tvlqq0wDQYJKoZIhvcNAQEL
+BQAwGDEWMBQGA1UEAwwNQnJhc2FUZWMgVGVzdDAgFw0yNjEyMTQyMDMzMzZaGA8y
+MTI2MTEyMDIwMzMzNlowGDEWMBQGA1UEAwwNQnJhc2FUZWMgVGVzdDCBnzANBgkq
+hkiG9w0BAQEFAAOBjQAwgYkCgYEAprb6t88PL2WOihmLF1XHibsvYD8wa+csaQY0
++YJkrrGlhNiJjZii23fO/Wpl9XuZ7stfoUmrkh9ve1BbhI/enT16x6anSrGaZj0l
+6bXs1noV2nMLVJrwjfqEAa8JIM/MnzOhSf/JvbW6agoFbFfCnACiUBsGaeNUnOb+
++Ib/6bcCAwEAAaNTMFEwHQYDVR0OBBYEFFF1XbCcnsD6b9ZIevPAkuxlEhvdMB8G
+A1UdIwQYMBaAFFF1XbCcnsD6b9ZIevPAkuxlEhvdMA8GA1UdEwEB/wQFMAMBAf8w
+DQYJKoZIhvcNAQELBQADgYEAhtxoUeAABZJRlhlojuv+Ae4yyPeqWrHMVNCHPddk
+lk/AbOcsgKhbbcKs35/D9+fpq0tSMy+/e7TgYAgjcEvCCwmR0L2unQkerP2HY3FU
+/zhBZLid8eBy51iHUzaOKmxswI7+tCIPK6zymjGetsA0nuSpqMulGLiqHqMai0bC
+Pf8=
+-----END CERTIFICATE-----
+";
+
+        [Fact]
+        public void CertificateDetailsNameTheSignatureAlgorithm()
+        {
+            var path = Path.Combine(TestFiles.NewFolder(), "c.pem");
+            File.WriteAllText(path, Certificate);
+            var details = new CertificateDetails();
+            Assert.True(details.LoadCertificate(path));
+            Assert.Equal("BrasaTec Test", details.GetCommonName);
+            Assert.Equal("sha256RSA", details.GetSignatureAlgorithm);
         }
 
         [Fact]

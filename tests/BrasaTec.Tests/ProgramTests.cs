@@ -68,8 +68,10 @@ namespace BrasaTec.Tests
             File.Copy(ExePath, Path.Combine(app, "BrasaTec.Beside.dll"));
             File.Copy(ExePath, Path.Combine(bin, "BrasaTec.Child.dll"));
             var ini = Path.Combine(app, "BrasaTecDotNetCheck.ini");
+            // Started from another sibling of the architecture folders than its own.
+            var work = Directory.CreateDirectory(Path.Combine(root, "work")).FullName;
 
-            using (var process = Start(exePath, app, ""))
+            using (var process = Start(exePath, work, ""))
             {
                 Assert.Equal("Press any key to exit.", process.StandardOutput.ReadLine());
                 Assert.False(process.HasExited);

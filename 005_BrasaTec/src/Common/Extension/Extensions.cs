@@ -997,9 +997,8 @@ namespace BrasaTec.Common.Extension
         public static int CompareToI(this string x, string y)
         {
             if (x == null && y == null) return 0;
-            // A single null compares as greater (1) from either side, so this ordering is not
-            // symmetric.
-            if (x == null || y == null) return 1;
+            // A single null sorts first, whichever side it is on.
+            if (x == null || y == null) return x == null ? -1 : 1;
             return string.Compare((string)x, y, StringComparison.InvariantCultureIgnoreCase);
         }
 
@@ -1390,10 +1389,9 @@ namespace BrasaTec.Common.Extension
             LoadException = "";
             try
             {
-                // The file is opened with ReadWrite access even though it is only read, so a
-                // read-only file fails here. The failure is reported through LoadException and the
-                // method returns null.
-                using (var fileStream = new FileStream(xmlFilePath, FileMode.Open, FileAccess.ReadWrite, FileShare.Read))
+                // The file is opened for reading only. A failure is reported through LoadException
+                // and the method returns null.
+                using (var fileStream = new FileStream(xmlFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
                 {
                     return fileStream.LoadXmlStream();
                 }

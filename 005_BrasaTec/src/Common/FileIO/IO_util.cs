@@ -592,8 +592,8 @@ namespace BrasaTec.Common.FileIO
 
         public static long GetFileSize(string path)
         {
-            // -1 for a missing path.
-            if (!Exists(path)) return -1;
+            // -1 for a missing path or a folder.
+            if (!CheckExistsFile(path)) return -1;
 
             var fInfo = new FileInfo(path);
             return fInfo.Length;

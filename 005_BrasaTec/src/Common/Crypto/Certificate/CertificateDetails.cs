@@ -315,7 +315,7 @@ namespace BrasaTec.Common.Crypto.Certificate
 		{
 			get
 			{
-				return (IsValid) ? _myCert.PublicKey.Oid.FriendlyName ?? string.Empty : string.Empty;
+				return (IsValid) ? _myCert.SignatureAlgorithm.FriendlyName ?? string.Empty : string.Empty;
 			}
 		}
 	}
