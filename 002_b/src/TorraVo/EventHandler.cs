@@ -138,12 +138,19 @@ namespace TorraVo
 				// is 3, the array has 2 slots, and args 1 and 2 go to indexes 0 and 1.
 				ilGenerator.Emit (OpCodes.Ldarg_S, offsetInEvnPara);	// push original argument
 				
-				// box if necessary
-				if (arParams[i].IsValueType)
-					ilGenerator.Emit (OpCodes.Box, arParams[i]);	
+				// a ByRef parameter is a pointer: load the value it points at
+				Type argType = arParams[i];
+				if (argType.IsByRef)
+				{
+					argType = argType.GetElementType ();
+					ilGenerator.Emit (OpCodes.Ldobj, argType);
+				}
 
-				// Stelem_Ref needs a reference, so value types are boxed first. ByRef parameters
-				// are stored as they are, not dereferenced.
+				// box if necessary
+				if (argType.IsValueType)
+					ilGenerator.Emit (OpCodes.Box, argType);	
+
+				// Stelem_Ref needs a reference, so value types are boxed first.
 				ilGenerator.Emit (OpCodes.Stelem_Ref);	// store in array
 				
 			}
