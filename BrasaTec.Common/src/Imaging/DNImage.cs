@@ -29,10 +29,10 @@ namespace BrasaTec.Common.Imaging
         public string ImageOptionFormat = "";
 
         private bool _imageOptionCropped;
-        private float _imageOptionCropTopLeft = -1;
-        private float _imageOptionCropTopRight = -1;
-        private float _imageOptionCropBottomLeft = -1;
-        private float _imageOptionCropBottomRight = -1;
+        private float _imageOptionCropLeft = -1;
+        private float _imageOptionCropTop = -1;
+        private float _imageOptionCropRight = -1;
+        private float _imageOptionCropBottom = -1;
 
         public string PictureSize(byte[] imageData)
         {
@@ -142,14 +142,12 @@ namespace BrasaTec.Common.Imaging
 
         // Imposta la regione di ritaglio delle immagini.
 
-        public void SetCrop(float topLeft, float topRight, float bottomLeft, float bottomRight)
+        public void SetCrop(float left, float top, float right, float bottom)
         {
-            // The first two values become the crop's top-left point (X, Y), and the last two
-            // become its bottom-right point.
-            _imageOptionCropTopLeft = topLeft;
-            _imageOptionCropTopRight = topRight;
-            _imageOptionCropBottomLeft = bottomLeft;
-            _imageOptionCropBottomRight = bottomRight;
+            _imageOptionCropLeft = left;
+            _imageOptionCropTop = top;
+            _imageOptionCropRight = right;
+            _imageOptionCropBottom = bottom;
             _imageOptionCropped = true;
         }
 
@@ -199,8 +197,8 @@ namespace BrasaTec.Common.Imaging
 
                     if (_imageOptionCropped)
                     {
-                        s.CropTopLeft = new PointF(_imageOptionCropTopLeft, _imageOptionCropTopRight);
-                        s.CropBottomRight = new PointF(_imageOptionCropBottomLeft, _imageOptionCropBottomRight);
+                        s.CropTopLeft = new PointF(_imageOptionCropLeft, _imageOptionCropTop);
+                        s.CropBottomRight = new PointF(_imageOptionCropRight, _imageOptionCropBottom);
                     }
 
                     ImageBuilder.Current.Build(msInput, msOutput, s);
