@@ -1,11 +1,11 @@
 using System;
 
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
-	/// This type is in namespace b, so inside b an unqualified Exception means this class rather
-	/// than System.Exception.
+	/// Inside this namespace an unqualified Exception means this class rather than
+	/// System.Exception.
 	/// </summary>
 	[Serializable]
 	internal class Exception : System.Exception
