@@ -299,7 +299,7 @@ namespace TorraVo
 			GCHandle gchSelf = GCHandle.FromIntPtr(fromPtr);
 			EventData ed = (EventData)gchSelf.Target;
 
-			CommonEventHandlerPart2(ed);
+			DeliverEvent(ed);
 		
 			//signal that the dispatched event is done
 			ed.autoResetEvent.Set();

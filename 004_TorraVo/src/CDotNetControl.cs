@@ -17,10 +17,7 @@ namespace TorraVo
 
         public override void AddToIdMap()
         {
-            ControlProxyMap gid2p = Global.GetGlobals().g_ControlId2Proxy;
-            int key = this.GetId();
-            CDotNetControl clr = this;
-            gid2p.Add(key, clr);
+            Global.GetGlobals().g_ControlId2Proxy.Add(this.GetId(), this);
         }
 
         unsafe public override int CallBack(int command, DskParam* pParam, DskParam* pRetn, string name, ShortDskObjectId* pOid)
@@ -42,9 +39,7 @@ namespace TorraVo
 
         public override void RemoveFromIdMap()
         {
-            ControlProxyMap id2p = Global.GetGlobals().g_ControlId2Proxy;
-            int key = this.GetId();
-            id2p.Remove(key);
+            Global.GetGlobals().g_ControlId2Proxy.Remove(this.GetId());
         }
 
         public Control GetHostedControl()

@@ -27,9 +27,9 @@ namespace TorraVo
                 guiEvent = isControl,
                 args = args
             };
-            if (m_eventSource.GetCreatingThread() == Module1.emx())
+            if (m_eventSource.GetCreatingThread() == CurrentThread.GetId())
             {
-                CommonEventHandlerPart2(ed);
+                DeliverEvent(ed);
                 return;
             }
 
@@ -57,7 +57,7 @@ namespace TorraVo
         /// Calls the host back under the handler's name with the event name and the event's
         /// arguments in host cells; objects go as host oids.
         /// </summary>
-        unsafe public void CommonEventHandlerPart2(EventData ed)
+        unsafe public void DeliverEvent(EventData ed)
         {
             int count = ed.args.Length + 1;
             DskParam* cells = stackalloc DskParam[count];

@@ -217,25 +217,12 @@ namespace TorraVo
             // One extra slot in front for the bound EventHandler instance.
             var parameters = new Type[pi.Length + 1];
 
-            Type   ot = typeof(EventHandler);
-            parameters[0] = ot;
+            parameters[0] = typeof(EventHandler);
 
+            // By-ref parameters pass through unchanged.
             for (int i = 0; i < pi.Length; i++)
             {
-                Int32      n;
-                // Both branches store the same type, so by-ref parameters pass through unchanged.
-                if (pi[i].ParameterType.IsByRef)
-                {
-                    Type t = pi[i].ParameterType;
-                    n = i + 1;
-                    parameters[n] = t;
-                }
-                else
-                {
-                    Type t = pi[i].ParameterType;
-                    n = i + 1;
-                    parameters[n] = t;
-                }
+                parameters[i + 1] = pi[i].ParameterType;
             }
             return parameters;
         }
@@ -258,9 +245,7 @@ namespace TorraVo
             // Throws if the target was cleared after the event was hooked.
             Type targetType = this.m_eventSource.GetTarget().GetType();
             EventInfo eventInfo = targetType.GetEvent(m_eventName);
-            Delegate del = m_delegate;
-            Object evsrc = m_eventSource.GetTarget();
-            eventInfo.RemoveEventHandler(evsrc, del);
+            eventInfo.RemoveEventHandler(m_eventSource.GetTarget(), m_delegate);
         }
 
         /// <summary>
@@ -269,11 +254,9 @@ namespace TorraVo
         /// </summary>
         unsafe public int ThreadJump(DskHandle* pHandle, void* pParam)
         {
-            IntPtr threadJumpParams = new IntPtr(pParam);
-            GCHandle gch = GCHandle.FromIntPtr(threadJumpParams);
-            EventData ed = (EventData) gch.Target;
+            EventData ed = (EventData) GCHandle.FromIntPtr(new IntPtr(pParam)).Target;
 
-            CommonEventHandlerPart2(ed);
+            DeliverEvent(ed);
 
             // Wakes the thread waiting for the event; if this line is skipped, that thread waits
             // for ever.

@@ -75,20 +75,17 @@ namespace TorraVo
             try
             {
                 this.RemoveFromIdMap();
-                Obj2Jom obj2Jom = Global.GetGlobals().g_ObjectMapper;
-                object obj = this.m_object;
                 // Must run before Dispose, while the target can still yield its IUnknown pointer.
-                obj2Jom.Remove(obj);
-                IDisposable disposable2 = this.m_object as IDisposable;
-                if (disposable2 != null)
+                Global.GetGlobals().g_ObjectMapper.Remove(this.m_object);
+                IDisposable disposableTarget = this.m_object as IDisposable;
+                if (disposableTarget != null)
                 {
-                    disposable2.Dispose();
+                    disposableTarget.Dispose();
                 }
             }
             catch (Exception exception)
             {
-                string message = exception.Message;
-                Global.Log(string.Format("Failed to dispose .NET object. {0}", message));
+                Global.Log(string.Format("Failed to dispose .NET object. {0}", exception.Message));
                 this.ReportError(exception, 0x38f8, null, null);
             }
             // Runs even when the cleanup above failed.
@@ -117,8 +114,7 @@ namespace TorraVo
             }
             catch (Exception exception)
             {
-                string message = exception.Message;
-                Global.Log(string.Format("Failed to create .NET object. {0}", message));
+                Global.Log(string.Format("Failed to create .NET object. {0}", exception.Message));
                 return this.ReportError(exception, 0x38f1, null, null);
             }
             return 0;
@@ -205,10 +201,7 @@ namespace TorraVo
                 Color clr = (Color) m_object;
                 // Packs as 0x00BBGGRR, for example R=0x12, G=0x34, B=0x56 gives 0x00563412; alpha
                 // is dropped.
-                uint t = (uint) (clr.R
-                    | (int) ((clr.G + 0) * 0x100));
-                t |= (uint) (clr.B + 0) * 0x10000;
-                *color = t;
+                *color = (uint) (clr.R | clr.G * 0x100 | clr.B * 0x10000);
             }
             catch (SystemException exception)
             {
@@ -254,20 +247,17 @@ namespace TorraVo
                 {
                     if (type.IsArray)
                     {
-                        Type testType = typeof(Byte);
                         // Byte arrays are the only array type accepted; other arrays and other
                         // types return the unsupported code.
-                        if (type.GetElementType() == testType)
+                        if (type.GetElementType() == typeof(Byte))
                         {
-                            Convert cnvrt = new Convert(null);
-                            cnvrt.ArrayToDskParam(obj, dp, true);
+                            new Convert(null).ArrayToDskParam(obj, dp, true);
                             return 0;
                         }
                     }
                     return 0x38f3; // error value not supported
                 }
-                Convert cnvrt2 = new Convert(null);
-                cnvrt2.ToDskParam(obj, dp, true);
+                new Convert(null).ToDskParam(obj, dp, true);
             }
             catch (SystemException exception)
             {

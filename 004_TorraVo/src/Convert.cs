@@ -63,17 +63,17 @@ namespace TorraVo
         {
             switch (format)
             {
-                case 3:
+                case DskParam.Object:
                     return "Object";
-                case 4:
+                case DskParam.Integer:
                     return "Integer";
-                case 5:
+                case DskParam.Any:
                     return "Any";
-                case 7:
+                case DskParam.Boolean:
                     return "Boolean";
-                case 18:
+                case DskParam.Timestamp:
                     return "Timestamp";
-                case 51:
+                case DskParam.StringUtf8:
                     return "StringUtf8";
             }
             return format.ToString();

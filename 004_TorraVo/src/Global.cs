@@ -35,18 +35,16 @@ namespace TorraVo
         [return: MarshalAs(UnmanagedType.U1)]
         new public Boolean Remove(Int32 key)
         {
-            Byte ret;
             try
             {
                 Monitor.Enter(syncObject);
                 // Returns false when the id is not present.
-                ret = (Byte) (base.Remove(key) ? 1 : 0);
+                return base.Remove(key);
             }
             finally
             {
                 Monitor.Exit(syncObject);
             }
-            return ret != 0;
         }
     }
 
@@ -74,17 +72,15 @@ namespace TorraVo
         [return: MarshalAs(UnmanagedType.U1)]
         new public Boolean Remove(Int32 key)
         {
-            Byte ret;
             try
             {
                 Monitor.Enter(syncObject);
-                ret = (Byte)(base.Remove(key) ? 1 : 0);
+                return base.Remove(key);
             }
             finally
             {
                 Monitor.Exit(syncObject);
             }
-            return ret != 0;
         }
     }
 

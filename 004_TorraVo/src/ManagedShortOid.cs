@@ -15,25 +15,15 @@ namespace TorraVo
 
         public static ManagedShortOid NullOid()
         {
-            ManagedShortOid noid = new ManagedShortOid(0u, 0ul);
-            return noid;
+            return new ManagedShortOid(0u, 0ul);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public Boolean IsNullOid()
         {
-            Int32 val;
             // Only class and instance decide nullness; the thread id is ignored, so a null oid
             // from any thread tests as null.
-            if (m_class == 0u && m_inst == 0ul)
-            {
-                val = 1;
-            }
-            else
-            {
-                val = 0;
-            }
-            return (Byte) val != 0;
+            return m_class == 0u && m_inst == 0ul;
         }
 
         unsafe public ManagedShortOid(UInt32 classId, UInt64 instNo)

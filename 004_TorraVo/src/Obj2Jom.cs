@@ -60,14 +60,12 @@ namespace TorraVo
         public ManagedShortOid Get(object obj)
         {
             // A null oid is returned when the object is null or has no mapping.
-            ManagedShortOid oid = new ManagedShortOid(0u, 0ul);
-            ManagedShortOid result = oid;
+            ManagedShortOid result = new ManagedShortOid(0u, 0ul);
             if (obj == null)
             {
-                return oid;
+                return result;
             }
             IntPtr hashcode = Marshal.GetIUnknownForObject(obj);
-            IntPtr hashcodeintptr = hashcode;
             try
             {
                 Monitor.Enter(Obj2Jom.syncObject);
@@ -78,7 +76,7 @@ namespace TorraVo
                 Monitor.Exit(Obj2Jom.syncObject);
             }
             // Releases only the reference taken by the lookup above, not the one the map holds.
-            Marshal.Release(hashcodeintptr);
+            Marshal.Release(hashcode);
             return result;
         }
 
@@ -122,7 +120,7 @@ namespace TorraVo
                     if (hashcode != IntPtr.Zero)
                     {
                         ObjColl.Remove(hashcode);
-                        System.Runtime.InteropServices.Marshal.Release(hashcode);
+                        Marshal.Release(hashcode);
                     }
                 }
                 finally
@@ -140,9 +138,7 @@ namespace TorraVo
                 {
                     Monitor.Enter(Obj2Jom.syncObject);
                     IntPtr hashcode = Marshal.GetIUnknownForObject(obj);
-                    IntPtr hashcodeintptr = hashcode;
-                    ManagedShortOid oid = default(ManagedShortOid);
-                    bool mapped = ObjColl.TryGetValue(hashcode, out oid);
+                    bool mapped = ObjColl.TryGetValue(hashcode, out ManagedShortOid oid);
                     ObjColl.Remove(hashcode);
                     // This release balances the lookup just above.
                     Marshal.Release(hashcode);

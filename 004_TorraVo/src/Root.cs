@@ -4,7 +4,7 @@ namespace TorraVo
     using System.Runtime.CompilerServices;
 
     /// <summary>
-    /// Base for proxies; records the creating thread from Module1.emx so callbacks can tell where
+    /// Base for proxies; records the creating thread from CurrentThread.GetId so callbacks can tell where
     /// the proxy was made.
     /// </summary>
     public abstract class Root
@@ -14,7 +14,7 @@ namespace TorraVo
         // Methods
         public Root()
         {
-            this.m_threadId = Module1.emx();
+            this.m_threadId = CurrentThread.GetId();
         }
 
         unsafe public abstract Int32 CallBack(Int32 command, DskParam* pParam, DskParam* pRetn, String name, ShortDskObjectId* pOid);
