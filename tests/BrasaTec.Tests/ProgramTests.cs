@@ -12,7 +12,7 @@ namespace BrasaTec.Tests
     /// </summary>
     public class ProgramTests
     {
-        static readonly string ExePath = TestFiles.BuiltFile("005_BrasaTec", "BrasaTecDotNetCheck.exe");
+        static readonly string ExePath = TestFiles.BuiltFile("BrasaTecDotNetCheck", "BrasaTecDotNetCheck.exe");
 
         static Process Start(string exePath, string workDir, string arguments, string registryPath = null)
         {
