@@ -107,7 +107,7 @@ namespace TorraVo
                 this.m_object = type;
                 // When the type is not found, the null return makes this call throw, and the catch
                 // reports the same error code.
-                if (type.Equals((object) null))
+                if (type.Equals(null))
                 {
                     return 0x38f1;
                 }
