@@ -48,7 +48,6 @@ namespace CrtImplementationDetails
 			base(info, context)
 		{
 			NestedException = (System.Exception)info.GetValue("NestedException", typeof(System.Exception));
-			GC.KeepAlive(this);
 		}
 
 		/// <summary>
@@ -82,9 +81,7 @@ namespace CrtImplementationDetails
 		{
 			string innerToString = (InnerException == null) ? string.Empty : InnerException.ToString();
 			string nestedToString = (NestedException == null) ? string.Empty : NestedException.ToString();
-			string returnValue = string.Format(formatString, new object[] { GetType(), Message == null ? string.Empty : Message, innerToString == null ? string.Empty : innerToString, nestedToString == null ? string.Empty : nestedToString });
-			GC.KeepAlive(this);
-			return returnValue;
+			return string.Format(formatString, new object[] { GetType(), Message == null ? string.Empty : Message, innerToString == null ? string.Empty : innerToString, nestedToString == null ? string.Empty : nestedToString });
 		}
 
 		[SecurityCritical]
@@ -92,7 +89,6 @@ namespace CrtImplementationDetails
 		{
 			base.GetObjectData(info, context);
 			info.AddValue("NestedException", NestedException, typeof(System.Exception));
-			GC.KeepAlive(this);
 		}
 	}
 
